@@ -71,5 +71,20 @@ namespace Solribex.Tests
             Assert.Equal("subscriber_error", failed.Error.Code);
             Assert.Equal("down", ((EventEntry)failed.Error.InnerError).Code);
         }
+
+        [Fact]
+        public void RoundRobinKeepsTurnAcrossCounterWrap()
+        {
+            var endpoints = new[] { Nop.Endpoint<int, int>(), Nop.Endpoint<int, int>(), Nop.Endpoint<int, int>() };
+            var balancer = new RoundRobin<int, int>(new FixedSubscriber<int, int>(endpoints));
+            typeof(RoundRobin<int, int>).GetField("_counter", BindingFlags.NonPublic | BindingFlags.Instance)
+                                        .SetValue(balancer, int.MaxValue - 1);
+
+            // int.MaxValue - 1 is a multiple of 3, so the next call starts a new turn.
+            foreach (var expected in new[] { 0, 1, 2, 0, 1 })
+            {
+                Assert.Same(endpoints[expected], balancer.Endpoint().Data);
+            }
+        }
     }
 }

@@ -49,10 +49,9 @@ namespace Solribex.SOA.Discovery.LoadBalance
             }
 
             // balance with round robin
-            var index = (Interlocked.Increment(ref _counter) - 1) % endps.Data.Length;
-            // Interlocked.Increment wraps to int.MinValue after int.MaxValue, so the modulo can
-            // then turn negative and index out of range. With 3 endpoints, calls 1, 2, 3 and 4 get
-            // indexes 0, 1, 2 and 0.
+            var index = (int)((uint)(Interlocked.Increment(ref _counter) - 1) % (uint)endps.Data.Length);
+            // The counter is taken as unsigned, so the index stays in range when it wraps past
+            // int.MaxValue. With 3 endpoints, calls 1, 2, 3 and 4 get indexes 0, 1, 2 and 0.
             return new DataErrorTuple<Endpoint<Request, Response>>(endps.Data[index]);
         }
     }
