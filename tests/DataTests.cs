@@ -6,6 +6,9 @@ using Solribex.Data;
 using Solribex.Example;
 using Xunit;
 
+// DDLRepository has no locking, so registrations here must not run beside the example's.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Solribex.Tests
 {
     public class DataTests
