@@ -11,7 +11,7 @@ namespace Solribex.SOA.Transport.Database
         /// RegisterNumber is left out of the insert columns, the update SET list and their
         /// parameters, so these writes never send it.
         /// </summary>
-        static readonly Func<string, bool> FilterIgnoreRegisterNumber = (p) => p != "RegisterNumber";
+        static readonly Func<string, bool> FilterIgnoreRegisterNumber = (p) => p != SqlQueryFactory.REGISTER_NUMBER_COLUMNNAME;
 
         /// <summary>
         /// Placeholders: {0} is the table, {1} the column list, {2} the values or the key filter.
@@ -102,11 +102,11 @@ namespace Solribex.SOA.Transport.Database
             var columnList = sqlFactory.MakeColumnList<TModel>();
             // If SqlParameter were "@{0}", this would give "SELECT cols FROM table WHERE
             // RegisterNumber > @RegisterNumber". The name must match the one the encoder uses.
-            var sqlGetAllAfterRegisterNumber = string.Format(SQL_GET_AFTER_REGISTERNUMBER, tableName, columnList, "RegisterNumber",
-                                                    string.Format(sqlFactory.SqlParameter, "RegisterNumber"));
+            var sqlGetAllAfterRegisterNumber = string.Format(SQL_GET_AFTER_REGISTERNUMBER, tableName, columnList, SqlQueryFactory.REGISTER_NUMBER_COLUMNNAME,
+                                                    string.Format(sqlFactory.SqlParameter, SqlQueryFactory.REGISTER_NUMBER_COLUMNNAME));
             // There is no ORDER BY, so the database decides the row order.
             var GetAllAfterRegisterNumberEndpoint = new ClientReader<int, TModel>(dbConnection, sqlGetAllAfterRegisterNumber,
-                                                                                    ParametersEncoder.MakeSingleParameterEncoder<int>("RegisterNumber"),
+                                                                                    ParametersEncoder.MakeSingleParameterEncoder<int>(SqlQueryFactory.REGISTER_NUMBER_COLUMNNAME),
                                                                                     ReaderDecoder.MakeDecoder<TModel>())
                                                                 .EndpointToArray();
 
