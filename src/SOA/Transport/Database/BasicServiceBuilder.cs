@@ -105,12 +105,10 @@ namespace Solribex.SOA.Transport.Database
             var sqlGetAllAfterRegisterNumber = string.Format(SQL_GET_AFTER_REGISTERNUMBER, tableName, columnList, SqlQueryFactory.REGISTER_NUMBER_COLUMNNAME,
                                                     string.Format(sqlFactory.SqlParameter, SqlQueryFactory.REGISTER_NUMBER_COLUMNNAME));
             // There is no ORDER BY, so the database decides the row order.
-            var GetAllAfterRegisterNumberEndpoint = new ClientReader<int, TModel>(dbConnection, sqlGetAllAfterRegisterNumber,
+            service.GetAllAfterRegisterNumberEndpoint = new ClientReader<int, TModel>(dbConnection, sqlGetAllAfterRegisterNumber,
                                                                                     ParametersEncoder.MakeSingleParameterEncoder<int>(SqlQueryFactory.REGISTER_NUMBER_COLUMNNAME),
                                                                                     ReaderDecoder.MakeDecoder<TModel>())
                                                                 .EndpointToArray();
-
-            service.GetAllAfterRegisterNumberEndpoint = GetAllAfterRegisterNumberEndpoint;
             return service;
         }
     }
