@@ -25,15 +25,15 @@ namespace Solribex.Data
             // Properties without a ColumnAttribute are skipped. The result is lazy, so reflection
             // runs again each time it is enumerated.
             return entityType.GetTypeInfo().GetAllProperties()
-                .Select(propInfo => new { propInfo, idAttr = propInfo.GetCustomAttribute<ColumnAttribute>(true)})
-                .Where(i => i.idAttr != null)
+                .Select(propInfo => new { propInfo, columnAttr = propInfo.GetCustomAttribute<ColumnAttribute>(true)})
+                .Where(i => i.columnAttr != null)
                 .Select(i => new ColumnInfo()
                 {
-                    Name = i.idAttr.Name,
+                    Name = i.columnAttr.Name,
                     Type = i.propInfo.PropertyType,
-                    DbType = i.idAttr.DbType,
-                    PrimaryKey = i.idAttr.PrimaryKey,
-                    ForeignKey = i.idAttr.ForeignKey
+                    DbType = i.columnAttr.DbType,
+                    PrimaryKey = i.columnAttr.PrimaryKey,
+                    ForeignKey = i.columnAttr.ForeignKey
                 });
         }
 
